@@ -1,0 +1,102 @@
+#region
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using BingVis.Common;
+using Microsoft.VisualBasic.FileIO;
+using TimeSpan = System.TimeSpan;
+
+#endregion
+
+namespace BingVis.GoogleTransit
+{
+    public class GTFSFile : IGTFSFile
+    {
+        private string[] _fileContents;
+        private StreamReader _fileStream;
+
+        public GTFSFile(string fileName, string[] fileContents)
+        {
+            FullPath = fileName;
+            FileName = Path.GetFileName(fileName);
+            _fileContents = fileContents;
+        }
+
+        public GTFSFile(string fileName) : this(new FileInfo(fileName))
+        {
+        }
+
+        public GTFSFile(FileInfo file)
+        {
+            FullPath = file.FullName;
+            FileName = Path.GetFileName(file.FullName);
+            _fileStream = File.OpenText(file.FullName);
+        }
+
+        public string FullPath { get; private set; }
+        public string FileName { get; private set; }
+
+        public IEnumerable<string> Lines
+        {
+            get
+            {
+                // Memory contents take precedence; with neither contents nor a file, a single
+                // empty line is returned.
+                if (_fileContents != null)
+                {
+                    foreach (var line in _fileContents)
+                    {
+                        yield return line;
+                    }
+                }
+                else
+                {
+                    if (_fileStream != null)
+                    {
+                        while (!_fileStream.EndOfStream)
+                        {
+                            // The reader is shared by every enumeration, so a second pass
+                            // continues from where the last one stopped and yields nothing once
+                            // the end is reached.
+                            yield return _fileStream.ReadLine();
+                        }
+                    }
+                    else
+                    {
+                        yield return "";
+                    }
+                }
+            }
+        }
+    }
+
+    public static class StopNameLookup
+    {
+        /// <summary>
+        /// Clean up common differences in data source stop names
+        /// </summary>
+        public static string GetStopName(string stop)
+        {
+            // Replacements run in order, so " - " is removed after " station"; "North Station -
+            // Inbound" becomes "northinbound" then "north".
+            return
+                stop.ToLower()
+                    .Replace(" station", "")
+                    .Replace(" - ", "")
+                    .Replace("inbound", "")
+                    .Replace("outbound", "")
+                    .Replace("\"", "")
+                    .Replace("_", ",")
+                    .Trim(new[] {' ', '/', '\\', '(', ')'});
+        }
+
+        public static bool CompareStopNames(string stop1, string stop2)
+        {
+            // Both names are lowercased and trimmed first, so the comparison ignores case and the
+            // dropped words on either side.
+            return GetStopName(stop1).Equals(GetStopName(stop2), StringComparison.CurrentCultureIgnoreCase);
+        }
+    }
+    
+}
