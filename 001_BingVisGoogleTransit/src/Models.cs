@@ -54,11 +54,12 @@ namespace BingVis.GoogleTransit
                 {
                     if (_fileStream != null)
                     {
+                        // Each pass rewinds the file and reads it with a new reader, so every
+                        // enumeration starts at the first line.
+                        _fileStream.BaseStream.Position = 0;
+                        _fileStream = new StreamReader(_fileStream.BaseStream);
                         while (!_fileStream.EndOfStream)
                         {
-                            // The reader is shared by every enumeration, so a second pass
-                            // continues from where the last one stopped and yields nothing once
-                            // the end is reached.
                             yield return _fileStream.ReadLine();
                         }
                     }

@@ -26,12 +26,11 @@ namespace BingVis.GoogleTransit {
         public override void ProcessItem(ICSVLine line)
         {
             bool direction;
-            // direction_id is read with bool.TryParse, which accepts only "true" or "false" text;
-            // any other value, including numeric ids or a missing column read as "", leaves
-            // DirectionId false.
+            // direction_id is read as "true"/"false" text or as the GTFS "0"/"1" form; any other
+            // value, including a missing column read as "", leaves DirectionId false.
             if (!bool.TryParse(line["direction_id"], out direction))
             {
-                direction = false;
+                direction = line["direction_id"] == "1";
             }
            
             // The stop-time filter is deferred: it runs each time StopTimes is enumerated, against

@@ -20,4 +20,10 @@ namespace BingVis.Common
 		event ItemLoadedEvent<T> ItemLoaded;
 		event DoneProcessingEvent DoneProcessing;
 	}
+
+	public interface IFareTapLoader : ILoader<IFareTap> { }
+	public interface ITransitStopLoader : ILoader<ITransitStop> { }
+	public interface ITransitRouteLoader : ILoader<ITransitRoute> { }
+	public interface ITransitStopTimeLoader : ILoader<ITransitStopTime> { }
+	public interface ITransitTripLoader : ILoader<ITransitTrip> { }
 }

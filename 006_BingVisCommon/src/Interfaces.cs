@@ -54,6 +54,35 @@ namespace BingVis.Common
 	}
 
 	/// <summary>
+	/// Represents a transit stop, like a row in stops.txt
+	/// </summary>
+	public interface ITransitStop
+	{
+		string Id { get; set; }
+		string Code { get; set; }
+		string Name { get; set; }
+		string Description { get; set; }
+		double Latitude { get; set; }
+		double Longitude { get; set; }
+	}
+
+	/// <summary>
+	/// Represents a route line from routes.txt, with the trips that run on it
+	/// </summary>
+	public interface ITransitRoute
+	{
+		string Id { get; set; }
+		string AgencyId { get; set; }
+		string ShortName { get; set; }
+		string LongName { get; set; }
+		string Description { get; set; }
+		int Type { get; set; }
+		string Url { get; set; }
+		string ColorHex { get; set; }
+		IEnumerable<ITransitTrip> Trips { get; }
+	}
+
+	/// <summary>
 	/// Represents a transit stop time, like a row in stop_times.txt
 	/// </summary>
 	public interface ITransitStopTime
