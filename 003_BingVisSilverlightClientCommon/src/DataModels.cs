@@ -95,6 +95,14 @@ namespace BingVis.SilverlightClient.Common
          event DoneProcessingEvent DoneProcessing;
     }
 
+    public interface IFareTapLoader : ILoader<IFareTap> { }
+
+    public interface ITransitStopLoader : ILoader<ITransitStop> { }
+
+    public interface ITransitStopTimeLoader : ILoader<ITransitStopTime> { }
+
+    public interface ITransitTripLoader : ILoader<ITransitTrip> { }
+
     public interface IGTFSPackageLoader
     {
         List<IGTFSFile> ParseFiles(IFileLoader fileLoader);
@@ -128,6 +136,27 @@ namespace BingVis.SilverlightClient.Common
         string this[int column] { get; }
 
         IEnumerable<string> Values { get; }
+    }
+
+    public interface ITransitRoute
+    {
+        string Id { get; set; }
+
+        string AgencyId { get; set; }
+
+        string ShortName { get; set; }
+
+        string LongName { get; set; }
+
+        string Description { get; set; }
+
+        int Type { get; set; }
+
+        string Url { get; set; }
+
+        string ColorHex { get; set; }
+
+        IEnumerable<ITransitTrip> Trips { get; }
     }
 
     public interface ITransitTrip
@@ -182,6 +211,17 @@ namespace BingVis.SilverlightClient.Common
         double Latitude { get; set; }
         double Longitude { get; set; }
         double Altitude { get; set; }
+    }
+
+    /// <summary>
+    /// A stops row, placed on the map through its location.
+    /// </summary>
+    public interface ITransitStop : ILocation
+    {
+        string Id { get; set; }
+        string Code { get; set; }
+        string Name { get; set; }
+        string Description { get; set; }
     }
 
     public static class DateTimeExtensions

@@ -80,12 +80,12 @@ namespace BingVis.SilverlightClient.GoogleTransit
 
 
             // Each pass moves one comma out of a quoted value so the field parser does not split
-            // there. For example, "a,bc" in quotes becomes "ab_c".
+            // there. For example, "a,bc" in quotes becomes "a_bc".
             while (Regex.IsMatch(line, "\".+?[^\"],.+?\""))
             {
                 var match = Regex.Match(line, "\".+?[^\"](?<comma>,).+?\"");
                 var index = match.Groups["comma"].Index;
-                line = line.Remove(index, 1).Insert(index + 1, "_");
+                line = line.Remove(index, 1).Insert(index, "_");
             }
 
             lineReader = new StringReader(line);

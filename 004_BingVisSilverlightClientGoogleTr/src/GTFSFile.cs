@@ -94,8 +94,10 @@ namespace BingVis.SilverlightClient.GoogleTransit
                 }
                 else if (_fileStream != null)
                 {
-                    // The reader is never rewound, so enumerating again resumes where the last
-                    // pass stopped and yields nothing after the end.
+                    // Each pass rewinds the stream and reads it with a new reader, so every
+                    // enumeration starts at the first line.
+                    _fileStream.BaseStream.Position = 0;
+                    _fileStream = new StreamReader(_fileStream.BaseStream);
                     while (!_fileStream.EndOfStream)
                     {
                         string l = _fileStream.ReadLine();

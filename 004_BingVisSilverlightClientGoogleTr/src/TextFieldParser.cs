@@ -37,33 +37,23 @@ namespace BingVis.SilverlightClient.GoogleTransit
                     for (int i = 0; i < line.Length; i++)
                     {
                         c = line[i];
-                        // A closing quote ends the field at once, so the comma after it sees an
-                        // empty buffer and adds nothing.
+                        // A quote only opens or closes quoting; the field goes on to the next
+                        // comma outside quotes.
                         if (c == '"')
                         {
-                            if (inQuotes)
-                            {
-                                fields.Add(port);
-                                port = "";
-                                fieldCount++;
-                            }
                             inQuotes = !inQuotes;
                         }
                         else if (c == ',' && !inQuotes)
                         {
-                            // Empty buffers are skipped, so empty unquoted fields between commas
-                            // are dropped and later fields shift left.
-                            if (port != "")
-                            {
-                                fields.Add(port);
-                                port = "";
-                                fieldCount++;
-                            }
+                            // Every comma ends one field, so an empty field between two commas
+                            // is kept.
+                            fields.Add(port);
+                            port = "";
+                            fieldCount++;
                         }
                         else port += c;
                     }
-                    // Adds the last field, which may be empty when the line ends in a comma or a
-                    // closing quote.
+                    // Adds the last field, which is empty when the line ends in a comma.
                     fields.Add(port);
                 }
                 catch (Exception ex)
