@@ -157,8 +157,8 @@ namespace BingVis.SilverlightClient
 
 		public double ProgressPercent
 		{
-			// Integer division happens before the multiply, so only whole steps are produced.
-			get { return ItemsProcessed == 0 ? 0.0 : TotalItems / ItemsProcessed * 100; }
+			// The processed share of the total, in percent; 0 while there is no total.
+			get { return TotalItems == 0 ? 0.0 : (double)ItemsProcessed / TotalItems * 100; }
 		}
 	}
 

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using Microsoft.Practices.Composite.Presentation.Commands;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using BingVis.SilverlightClient.Common;
@@ -62,6 +61,7 @@ Silverlight Virtual Earth CTP Control.
 For more information, or to report a bug, visit http://farevis.example.
 ";
 		private string stopsFilter;
+		private Messenger mediator = AppMediator.Instance;
 		private BackgroundWorker PackageWorker;
 
 		private bool show3DBuildings;
@@ -97,7 +97,7 @@ For more information, or to report a bug, visit http://farevis.example.
 			CompressFareFile = new DelegateCommand<CompressCommandArgs>(OnCompressFareFile, false);
 
 			FilterOnEnter = new DelegateCommand<KeyEventArgs>(OnFilterStopsOnEnter, false);
-			ToggleShow3DBuildings = new DelegateCommand<bool>(x => x = !x);
+			ToggleShow3DBuildings = new DelegateCommand<bool>(x => Show3DBuildings = !x);
 
 			ShowBasicHelp = new DelegateCommand<object>(x => MessageBox.Show(BASIC_HELP, "Basic Help", MessageBoxButton.OK));
 			ShowAbout = new DelegateCommand<object>(x => MessageBox.Show(ABOUT_TEXT, "About MBTA Fare Visualization", MessageBoxButton.OK));
