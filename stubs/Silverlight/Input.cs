@@ -4,7 +4,6 @@ namespace System.Windows.Input
 {
     public enum Key
     {
-        None,
         Enter,
         Escape
     }

@@ -12,8 +12,7 @@ namespace System.Windows
 
     public enum MessageBoxButton
     {
-        OK,
-        OKCancel
+        OK
     }
 
     public static class MessageBox
