@@ -193,7 +193,7 @@ namespace BingVis.SilverlightClient.Tests
 
             Assert.Contains("Basic Help", output.ToString());
             Assert.Contains("Stops with $ indicate stops that show fares", output.ToString());
-            Assert.Contains("About MBTA Fare Visualization", output.ToString());
+            Assert.Contains("Licensed under the Microsoft Public License (Ms-PL).", output.ToString());
 
             Ui.Run(() => shell.ToggleShow3DBuildings.Execute(false));
             Assert.True(Ui.Run(() => shell.Show3DBuildings));
