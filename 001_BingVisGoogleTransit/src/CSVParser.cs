@@ -59,13 +59,13 @@ namespace BingVis.GoogleTransit
         public ICSVLine ParseLine(String line)
         {
             string[] delimiter = new string[] { "," };
-            var pattern = "\".+?[^\"],.+?\"";
+            var pattern = "(?<=^|,)\"[^\"]*?,[^\"]*\"";
             // Each pass turns only the first comma found inside a quoted value into an underscore,
-            // so a value holding two commas takes two passes. The loop ends once no quoted comma
-            // is left.
+            // so a value holding two commas takes two passes. A match starts at a field's opening
+            // quote and stays within that field. The loop ends once no quoted comma is left.
             while (Regex.IsMatch(line, pattern))
             {
-                Match m = Regex.Match(line, "\".+?[^\"](?<comma>,).+?\"");
+                Match m = Regex.Match(line, "(?<=^|,)\"[^\"]*?(?<comma>,)[^\"]*\"");
                 int pos = m.Groups["comma"].Index;
                 line = line.Remove(pos,1).Insert(pos, "_");
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 using BingVis.Common;
@@ -51,7 +52,7 @@ namespace BingVis.GoogleTransit
             foreach (var valPair in line.Values.Skip(1))
             {
                 var splitVal = valPair.Split("|".ToCharArray());
-                var comp = new CompressedFareTap(stopName, decimal.Parse(splitVal[1]), DateTime.Parse(splitVal[0]));
+                var comp = new CompressedFareTap(stopName, decimal.Parse(splitVal[1], CultureInfo.InvariantCulture), DateTime.Parse(splitVal[0]));
 
                 Items.Add(comp);
                 OnItemLoaded(comp);

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -52,17 +53,20 @@ namespace BingVis.GoogleTransit
             // into one group.
             foreach (var stopGroup in loader.Items.GroupBy(x => FareStopLookup.GetStopName(x.StopName)))
             {
-                sb.Append(FareStopLookup.GetStopName(stopGroup.First().StopName));
+                // A comma in the name goes back to the underscore it was read as, so the name stays
+                // one value; GetStopName turns it into a comma again when the name is compared.
+                sb.Append(FareStopLookup.GetStopName(stopGroup.First().StopName).Replace(",", "_"));
 
                 // Taps that fall in the same quarter hour are summed, for example 1.70 and 2.00 at
                 // 8:05 and 8:10 give one entry of 3.70.
                 foreach (var timeGroup in stopGroup.GroupBy(y => BingVis.Common.DateTimeExtensions.GetQuarterHour(y.Time)))
                 {
                     // The time is written with the short "g" format, in the current culture, and
-                    // must be readable by DateTime.Parse when the file is loaded back.
-                    sb.AppendFormat(",{0:g}|{1:0.00}",
+                    // must be readable by DateTime.Parse when the file is loaded back. The amount
+                    // always has a decimal point, as a decimal comma would split the value.
+                    sb.AppendFormat(",{0:g}|{1}",
                         BingVis.Common.DateTimeExtensions.GetQuarterHour(timeGroup.First().Time),
-                        timeGroup.Sum(qf => qf.Amount));
+                        timeGroup.Sum(qf => qf.Amount).ToString("0.00", CultureInfo.InvariantCulture));
 
                 }
                 sb.AppendLine();

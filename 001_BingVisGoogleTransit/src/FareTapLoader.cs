@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using BingVis.Common;
 
@@ -26,7 +27,7 @@ namespace BingVis.GoogleTransit
             {
                 decimal amt = 0.0M;
                 // An amount that cannot be parsed becomes 0 and the tap is still kept.
-                decimal.TryParse(line[4].Replace("\"", ""), out amt);
+                decimal.TryParse(line[4].Replace("\"", ""), NumberStyles.Number, CultureInfo.InvariantCulture, out amt);
 
                 newVal = new FareTap()
                 {

@@ -14,7 +14,7 @@ namespace BingVis.GoogleTransit
     public class GTFSFile : IGTFSFile
     {
         private string[] _fileContents;
-        private StreamReader _fileStream;
+        private FileInfo _file;
 
         public GTFSFile(string fileName, string[] fileContents)
         {
@@ -31,7 +31,7 @@ namespace BingVis.GoogleTransit
         {
             FullPath = file.FullName;
             FileName = Path.GetFileName(file.FullName);
-            _fileStream = File.OpenText(file.FullName);
+            _file = file;
         }
 
         public string FullPath { get; private set; }
@@ -52,15 +52,17 @@ namespace BingVis.GoogleTransit
                 }
                 else
                 {
-                    if (_fileStream != null)
+                    if (_file != null)
                     {
-                        // Each pass rewinds the file and reads it with a new reader, so every
-                        // enumeration starts at the first line.
-                        _fileStream.BaseStream.Position = 0;
-                        _fileStream = new StreamReader(_fileStream.BaseStream);
-                        while (!_fileStream.EndOfStream)
+                        // Each pass opens the file with its own reader and closes it when the pass
+                        // ends, so every enumeration starts at the first line and no handle is
+                        // left open.
+                        using (var fileStream = File.OpenText(_file.FullName))
                         {
-                            yield return _fileStream.ReadLine();
+                            while (!fileStream.EndOfStream)
+                            {
+                                yield return fileStream.ReadLine();
+                            }
                         }
                     }
                     else

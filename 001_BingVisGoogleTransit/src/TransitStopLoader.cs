@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 
 using BingVis.Common;
@@ -28,8 +29,8 @@ namespace BingVis.GoogleTransit
                     Code = line["stop_code"],
                     Name = line["stop_name"],
                     Description = line["stop_desc"],
-                    Latitude = double.Parse(line["stop_lat"]),
-                    Longitude = double.Parse(line["stop_lon"]),
+                    Latitude = double.Parse(line["stop_lat"], CultureInfo.InvariantCulture),
+                    Longitude = double.Parse(line["stop_lon"], CultureInfo.InvariantCulture),
                     Zone_Id = line["zone_id"],
                     Location_Type = line["location_type"],
                     Parent_Station = line["parent_station"],

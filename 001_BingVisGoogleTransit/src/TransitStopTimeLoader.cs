@@ -54,9 +54,9 @@ namespace BingVis.GoogleTransit
             try
             {
                 var split = p.Trim(@" """.ToCharArray()).Split(@":".ToCharArray());
-                // Uses today's date and wraps the hour with % 24, so "25:10:00" becomes 01:10 on
-                // the same day, not the next day.
-                return new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, int.Parse(split[0]) % 24, int.Parse(split[1]), int.Parse(split[2]));
+                // Uses today's date; an hour of 24 or more runs into the next day, so "25:10:00"
+                // becomes 01:10 tomorrow.
+                return new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, int.Parse(split[0]) % 24, int.Parse(split[1]), int.Parse(split[2])).AddDays(int.Parse(split[0]) / 24);
             }
             catch
             {

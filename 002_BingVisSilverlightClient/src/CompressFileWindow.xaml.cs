@@ -42,7 +42,8 @@ namespace BingVis.SilverlightClient
 
 			// Both the fare file and the save target must be chosen, or nothing is compressed.
 			if ( _model.SelectedCompressFile != null && _model.SelectedFareFile != null ) {
-				// The buttons stay disabled until OnCompressionCompleted enables them again.
+				// The buttons stay disabled until OnCompressionCompleted, or a failure to start,
+				// enables them again.
 				ToggleButtons(false);
 
 				try {
@@ -56,6 +57,7 @@ namespace BingVis.SilverlightClient
 				}
 				catch {
 					MessageBox.Show( "Aw snap, there was a problem compressing the file. Sorry" );
+					ToggleButtons(true);
 				}
 			}
 			else

@@ -57,9 +57,11 @@ namespace BingVis.SilverlightClient
 			for ( DateTime it = start; it < end; it = it.AddMinutes(1) )
 			{
 				// Moves to the next bucket minute. The loop's one-minute step then leaves that
-				// minute, so there is one entry per bucket, giving 88 for quarter hours.
+				// minute, so there is one entry per bucket, giving 88 for quarter hours; a bucket
+				// at the end or past it is not added.
 				it = GetNextMinute(it, mins);
-				emptyList.Add(new FareViewModel(it));
+				if ( it < end )
+					emptyList.Add(new FareViewModel(it));
 			}
 
 			return emptyList;

@@ -88,8 +88,9 @@ namespace BingVis.SilverlightClient
 		private MapViewSpecification GetMapSpec( ILocation loc, int zoomLevel )
 		{
 			// The view string is "lat,long,0.0000 zoom 0.0000"; for example, 10 becomes "10.0000"
-			// after the 0.0000 format is applied.
-			return (MapViewSpecification)cvt.ConvertFromString( string.Format( "{0},{1},0.0000 {2:0.0000} 0.0000", loc.Latitude, loc.Longitude, zoomLevel ) );
+			// after the 0.0000 format is applied. Numbers always have a decimal point, as the
+			// commas separate them.
+			return (MapViewSpecification)cvt.ConvertFromString( string.Format( CultureInfo.InvariantCulture, "{0},{1},0.0000 {2:0.0000} 0.0000", loc.Latitude, loc.Longitude, zoomLevel ) );
 		}
 
 		private void TextBox_KeyUp( object sender, KeyEventArgs e )

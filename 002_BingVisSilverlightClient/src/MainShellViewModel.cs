@@ -433,8 +433,9 @@ For more information, or to report a bug, visit http://farevis.example.
 
 			LoadingVis = System.Windows.Visibility.Visible;
 
-			// The handler is added again on every compression, so repeated runs raise progress
-			// more than once per step.
+			// The handler is removed before it is added, so repeated runs raise progress once per
+			// step.
+			FareFileCompressor.CompressorProgressChanged -= new CompressorProgressChangedEvent(OnCompressionProgressChanged);
 			FareFileCompressor.CompressorProgressChanged += new CompressorProgressChangedEvent(OnCompressionProgressChanged);
 			FareFileCompressor.CompressFareFile(fareFile.BaseStream, compressFile.BaseStream,
 				(x) =>

@@ -20,6 +20,7 @@ namespace BingVis.SilverlightClient
 		public DelegateCommand<ITransitStop> AddStop { get; private set; }
 		public DelegateCommand<string> FilterStops { get; private set; }
 		private ObservableCollection<TransitStopViewModel> _originalStops { get; set; }
+		private BackgroundWorker filterWorker;
 
 		public ObservableCollection<TransitStopViewModel> Stops
 		{
@@ -56,8 +57,8 @@ namespace BingVis.SilverlightClient
 		private void AddNewStop(ITransitStop stop)
 		{
 			// A stop that is already present, compared by reference to its ITransitStop, is
-			// skipped. The check runs against Stops, which may be a filtered view.
-			if ( !Stops.Any( x => x.Stop == stop ) ) {
+			// skipped. The check runs against the full list, whatever filter is shown.
+			if ( !_originalStops.Any( x => x.Stop == stop ) ) {
 				_originalStops.Add( new TransitStopViewModel( stop ) );
 				AddStop.CommandExecuted = true;
 			}
@@ -69,7 +70,7 @@ namespace BingVis.SilverlightClient
 
 		private void OnFilterStops( string parm )
 		{
-			BackgroundWorker workerThread = new BackgroundWorker();
+			BackgroundWorker workerThread = filterWorker = new BackgroundWorker();
 			workerThread.WorkerReportsProgress = true;
 			workerThread.WorkerSupportsCancellation = false;
 			workerThread.DoWork += new DoWorkEventHandler( filterWorker_DoWork );
@@ -77,8 +78,8 @@ namespace BingVis.SilverlightClient
 			workerThread.RunWorkerCompleted += new RunWorkerCompletedEventHandler( filterWorker_RunWorkerCompleted );
 
 			// The visible list is emptied first, and the worker then fills it one matching item at
-			// a time.
-			Stops = new ObservableCollection<TransitStopViewModel>();
+			// a time. A null or empty filter restores the full list straight away.
+			Stops = string.IsNullOrEmpty( parm ) ? _originalStops : new ObservableCollection<TransitStopViewModel>();
 			workerThread.RunWorkerAsync( parm );
 		}
 
@@ -87,10 +88,9 @@ namespace BingVis.SilverlightClient
 			var bw = sender as BackgroundWorker;
 			string filter = e.Argument as string ?? string.Empty;
 
-			// A null or empty filter restores the full list straight away, with no progress
-			// reports sent.
+			// A null or empty filter has already restored the full list on the UI thread, and no
+			// progress reports are sent.
 			if ( filter == string.Empty ) {
-				Stops = _originalStops;
 				e.Result = 0;
 			}
 			else {
@@ -116,12 +116,12 @@ namespace BingVis.SilverlightClient
                     rr = _originalStops.Select(stop =>
                         new { stop, stopColor = StopColorLookup.GetStopColors(StopNameLookup.GetStopName(stop.Stop.Name)).FirstOrDefault() })
                         .Select(a => new { a, routeName = (a.stopColor == null) ? "NotFound" : StopColorLookup.GetRouteFromColor(a.stopColor) })
-                        .Where(a => (StopsWithFares.IsFareStop(a.a.stop.Stop.Name) &&
+                        .Where(a => StopsWithFares.IsFareStop(a.a.stop.Stop.Name) &&
                             (a.a.stop.Stop.Name.Equals(filter, StringComparison.OrdinalIgnoreCase) ||
                             a.a.stop.Stop.Name.ToLower().Contains(filter) ||
                             a.a.stop.Stop.Code.ToLower().Contains(filter) ||
-                            a.a.stop.Stop.Description.ToLower().Contains(filter))) ||
-                            filter.Equals(a.routeName, StringComparison.OrdinalIgnoreCase))//basically this is the search text == stop route that stop services
+                            a.a.stop.Stop.Description.ToLower().Contains(filter) ||
+                            filter.Equals(a.routeName, StringComparison.OrdinalIgnoreCase)))//basically this is the search text == stop route that stop services
                         .Select(a => a.a.stop);
                 }
 
@@ -133,7 +133,7 @@ namespace BingVis.SilverlightClient
 					x++;
 					// Each match is passed to the UI thread through UserState, because
 					// ProgressChanged runs on the thread that started the worker.
-					bw.ReportProgress( count / x, item );
+					bw.ReportProgress( x * 100 / count, item );
 				}
 
 				e.Result = x;
@@ -144,7 +144,8 @@ namespace BingVis.SilverlightClient
 		{
 			var newItem = e.UserState as TransitStopViewModel;
 			// The first ReportProgress(0) carries no item and only raises the change notification.
-			if ( newItem != null )
+			// Matches of an earlier filter, or of one left by adding a stop, are dropped.
+			if ( newItem != null && sender == filterWorker && Stops != _originalStops )
 				Stops.Add( newItem );
 
 			OnPropertyChanged( "Stops" );

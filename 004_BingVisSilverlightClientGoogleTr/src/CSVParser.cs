@@ -80,10 +80,11 @@ namespace BingVis.SilverlightClient.GoogleTransit
 
 
             // Each pass moves one comma out of a quoted value so the field parser does not split
-            // there. For example, "a,bc" in quotes becomes "a_bc".
-            while (Regex.IsMatch(line, "\".+?[^\"],.+?\""))
+            // there. For example, "a,bc" in quotes becomes "a_bc". A match starts at a field's
+            // opening quote and stays within that field.
+            while (Regex.IsMatch(line, "(?<=^|,)\"[^\"]*?,[^\"]*\""))
             {
-                var match = Regex.Match(line, "\".+?[^\"](?<comma>,).+?\"");
+                var match = Regex.Match(line, "(?<=^|,)\"[^\"]*?(?<comma>,)[^\"]*\"");
                 var index = match.Groups["comma"].Index;
                 line = line.Remove(index, 1).Insert(index, "_");
             }

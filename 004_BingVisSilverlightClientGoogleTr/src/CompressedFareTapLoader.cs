@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using BingVis.SilverlightClient.Common;
 
@@ -39,7 +40,7 @@ namespace BingVis.SilverlightClient.GoogleTransit
 
                 // Parse failures are not caught here, so one malformed tap throws and stops the
                 // rest of its line.
-                newTap = new CompressedFareTap(stopName, decimal.Parse(tmp[1]),
+                newTap = new CompressedFareTap(stopName, decimal.Parse(tmp[1], CultureInfo.InvariantCulture),
                     DateTime.Parse(tmp[0]));
                 Items.Add(newTap);
                 OnItemLoaded(newTap);

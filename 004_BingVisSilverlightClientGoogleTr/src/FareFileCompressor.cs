@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.IO;
 using System.Text;
@@ -68,15 +69,18 @@ namespace BingVis.SilverlightClient.GoogleTransit
 
             foreach (var s in stops)
             {
-                buffy.Append(FareStopLookup.GetStopName(s.First().StopName));
+                // A comma in the name goes back to the underscore it was read as, so the name stays
+                // one value; GetStopName turns it into a comma again when the name is compared.
+                buffy.Append(FareStopLookup.GetStopName(s.First().StopName).Replace(",", "_"));
                 var taps = from y in s
                            group y by y.Time.GetQuarterHour();
 
                 // Each output row is the stop name followed by ",quarterHour|total" pairs, for
                 // example a stop with taps of 1.70 and 2.00 in one quarter hour gives ",...|3.70".
+                // The amount always has a decimal point, as a decimal comma would split the value.
                 foreach (var t in taps)
                 {
-                    buffy.AppendFormat(",{0:g}|{1:0.00}", t.First().Time.GetQuarterHour(), t.Sum(qf=>qf.Amount));
+                    buffy.AppendFormat(",{0:g}|{1}", t.First().Time.GetQuarterHour(), t.Sum(qf=>qf.Amount).ToString("0.00", CultureInfo.InvariantCulture));
                 }
 
                 buffy.AppendLine();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using BingVis.SilverlightClient.Common;
 
 
@@ -30,7 +31,7 @@ namespace BingVis.SilverlightClient.GoogleTransit
             {
                 decimal amount = 0.0M;
                 // An unparsable amount leaves zero instead of rejecting the row.
-                decimal.TryParse(line[4].Replace("\"", ""), out amount);
+                decimal.TryParse(line[4].Replace("\"", ""), NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
                 tmp = new FareTap()
                 {
                     Time = DateTime.Parse(line[0].Replace("\"", "")),

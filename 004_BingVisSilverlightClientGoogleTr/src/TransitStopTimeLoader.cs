@@ -52,8 +52,8 @@ namespace BingVis.SilverlightClient.GoogleTransit
         {
             try
             {
-                // Expects "hh:mm:ss", with surrounding spaces or quotes trimmed; the hour wraps
-                // modulo 24, so "25:10:00" becomes 01:10 today.
+                // Expects "hh:mm:ss", with surrounding spaces or quotes trimmed; an hour of 24 or
+                // more runs into the next day, so "25:10:00" becomes 01:10 tomorrow.
                 var timeParts = p.Trim(" \"".ToCharArray()).Split(":".ToCharArray());
                 return new DateTime(
                     DateTime.Now.Year,
@@ -61,7 +61,7 @@ namespace BingVis.SilverlightClient.GoogleTransit
                     DateTime.Now.Day,
                     int.Parse(timeParts[0]) % 24,
                     int.Parse(timeParts[1]),
-                    int.Parse(timeParts[2]));
+                    int.Parse(timeParts[2])).AddDays(int.Parse(timeParts[0]) / 24);
             }
             catch
             {

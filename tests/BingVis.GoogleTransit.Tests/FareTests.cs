@@ -37,31 +37,38 @@ namespace BingVis.GoogleTransit.Tests
         [Fact]
         public void AFareFileIsCompressedToQuarterHourSumsAndLoadsBack()
         {
-            var dir = TestData.NewFolder();
-            var fares = TestData.Write(dir, "fares.txt", Header,
-                "\"8/12/2009 8:05:00 AM\",\"Park Street\",\"CharlieCard\",\"Red\",\"1.70\"",
-                "\"8/12/2009 8:10:00 AM\",\"park st.\",\"CharlieCard\",\"Green\",\"2.00\"",
-                "\"8/12/2009 8:20:00 AM\",\"Park Street\",\"CharlieCard\",\"Red\",\"1.70\"",
-                "\"8/12/2009 8:14:00 AM\",\"Harvard\",\"CharlieCard\",\"Red\",\"1.70\"");
-            var compressed = Path.Combine(dir, "faresCompressed.txt");
-            string written = null;
-            var finished = new ManualResetEventSlim();
+            // Amounts keep their decimal point where the culture writes a comma, and a stop name
+            // holding a quoted comma comes back as one name.
+            TestData.WithCommaDecimals(() =>
+            {
+                var dir = TestData.NewFolder();
+                var fares = TestData.Write(dir, "fares.txt", Header,
+                    "\"8/12/2009 8:05:00 AM\",\"Park Street\",\"CharlieCard\",\"Red\",\"1.70\"",
+                    "\"8/12/2009 8:10:00 AM\",\"park st.\",\"CharlieCard\",\"Green\",\"2.00\"",
+                    "\"8/12/2009 8:20:00 AM\",\"Park Street\",\"CharlieCard\",\"Red\",\"1.70\"",
+                    "\"8/12/2009 8:14:00 AM\",\"Harvard\",\"CharlieCard\",\"Red\",\"1.70\"",
+                    "\"8/12/2009 8:31:00 AM\",\"Harvard Sq, Cambridge\",\"CharlieCard\",\"Red\",\"1.70\"");
+                var compressed = Path.Combine(dir, "faresCompressed.txt");
+                string written = null;
+                var finished = new ManualResetEventSlim();
 
-            FareFileCompressor.CompressFareFile(fares, compressed, path => { written = path; finished.Set(); });
+                FareFileCompressor.CompressFareFile(fares, compressed, path => { written = path; finished.Set(); });
 
-            Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
-            Assert.Equal(compressed, written);
-            var eight = new DateTime(2009, 8, 12, 8, 0, 0);
-            Assert.Equal(new[] {
-                string.Format("park st.,{0:g}|3.70,{1:g}|1.70", eight, eight.AddMinutes(15)),
-                string.Format("harvard,{0:g}|1.70", eight) }, File.ReadAllLines(compressed));
+                Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
+                Assert.Equal(compressed, written);
+                var eight = new DateTime(2009, 8, 12, 8, 0, 0);
+                Assert.Equal(new[] {
+                    string.Format("park st.,{0:g}|3.70,{1:g}|1.70", eight, eight.AddMinutes(15)),
+                    string.Format("harvard,{0:g}|1.70", eight),
+                    string.Format("harvard sq_ cambridge,{0:g}|1.70", eight.AddMinutes(30)) }, File.ReadAllLines(compressed));
 
-            var loader = new CompressedFareTapLoader(new GTFSFile(compressed));
-            TestData.Run(loader);
+                var loader = new CompressedFareTapLoader(new GTFSFile(compressed));
+                TestData.Run(loader);
 
-            Assert.Equal(new[] { "park st.", "park st.", "harvard" }, loader.Items.Select(t => t.StopName));
-            Assert.Equal(new[] { 3.70m, 1.70m, 1.70m }, loader.Items.Select(t => t.Amount));
-            Assert.Equal(new[] { eight, eight.AddMinutes(15), eight }, loader.Items.Select(t => t.Time));
+                Assert.Equal(new[] { "park st.", "park st.", "harvard", "harvard sq_ cambridge" }, loader.Items.Select(t => t.StopName));
+                Assert.Equal(new[] { 3.70m, 1.70m, 1.70m, 1.70m }, loader.Items.Select(t => t.Amount));
+                Assert.Equal(new[] { eight, eight.AddMinutes(15), eight, eight.AddMinutes(30) }, loader.Items.Select(t => t.Time));
+            });
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -27,6 +28,8 @@ namespace BingVis.GoogleTransit.Tests
             Assert.Equal("stop_id", file.Lines.First());
             Assert.Equal(new[] { "stop_id", "1", "2" }, file.Lines);
             Assert.Equal(new[] { "stop_id", "1", "2" }, file.Lines);
+            // No pass leaves the file open, so it can then be opened for writing alone.
+            using (File.Open(file.FullPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         }
 
         [Fact]
@@ -57,6 +60,7 @@ namespace BingVis.GoogleTransit.Tests
 
             Assert.Equal("\"Harvard Sq_ Cambridge_ MA\"", line["stop_name"]);
             Assert.Equal("x", line[2]);
+            Assert.Equal(new[] { "\"1\"", "Harvard", "\"x_ y\"" }, parser.ParseLine("\"1\",Harvard,\"x, y\"").Values);
             Assert.Throws<ArgumentException>(() => parser.ParseLine("1,Harvard"));
             Assert.Throws<ArgumentException>(() => parser.ParseLine(""));
         }

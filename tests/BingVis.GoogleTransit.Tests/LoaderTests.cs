@@ -28,6 +28,13 @@ namespace BingVis.GoogleTransit.Tests
             Assert.Equal(announced, loader.Items.Select(s => s.Name));
             Assert.Equal(42.395428, loader.Items[0].Latitude);
             Assert.False(loader.Processing);
+
+            TestData.WithCommaDecimals(() =>
+            {
+                var local = new TransitStopLoader(TestData.FileOf("stops.txt", StopsHeader, "70061,,Alewife Station,,42.395428,-71.142483,,,"));
+                TestData.Run(local);
+                Assert.Equal(-71.142483, local.Items.Single().Longitude);
+            });
         }
 
         [Fact]

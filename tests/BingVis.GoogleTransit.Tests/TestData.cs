@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using BingVis.Common;
@@ -31,6 +32,20 @@ namespace BingVis.GoogleTransit.Tests
         public static GTFSFile FileOf(string name, params string[] lines)
         {
             return new GTFSFile(Write(NewFolder(), name, lines));
+        }
+
+        /// <summary>
+        /// Runs the action in a culture that writes decimals with a comma, as many machines do.
+        /// </summary>
+        public static void WithCommaDecimals(Action action)
+        {
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = ",";
+            culture.NumberFormat.NumberGroupSeparator = ".";
+            var before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = culture;
+            try { action(); }
+            finally { CultureInfo.CurrentCulture = before; }
         }
 
         public static DoneProcessingEventArgs Run<T>(ILoader<T> loader)

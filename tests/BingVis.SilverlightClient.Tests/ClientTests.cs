@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -71,8 +72,24 @@ namespace BingVis.SilverlightClient.Tests
             Shows(shell, "Aquarium Station", "Maverick Station", "Airport Station", "Revere Beach Station");
             Filter(shell, "Orange", Key.Enter);
             Shows(shell, "Malden Station", "Wellington Station", "North Station", "Chinatown Station", "Back Bay Station");
+            // A second filter started before the first one's matches arrive lists its own alone.
+            Ui.Run(() =>
+            {
+                shell.StopsFilter = "blue";
+                shell.FilterOnEnter.Execute(new KeyEventArgs(Key.Enter));
+                shell.StopsFilter = "Orange";
+                shell.FilterOnEnter.Execute(new KeyEventArgs(Key.Enter));
+            });
+            Shows(shell, "Malden Station", "Wellington Station", "North Station", "Chinatown Station", "Back Bay Station");
+
+            // The empty filter brings the full list back on the UI thread, where the view reads it.
+            var uiThread = Ui.Run(() => Thread.CurrentThread);
+            var elsewhere = 0;
+            PropertyChangedEventHandler changed = (s, e) => { if (Thread.CurrentThread != uiThread) Interlocked.Increment(ref elsewhere); };
+            Ui.Run(() => shell.StopsList.PropertyChanged += changed);
             Filter(shell, "", Key.Enter);
             Shows(shell, all);
+            Assert.Equal(0, elsewhere);
 
             var shown = Ui.Run(() => shell.StopsList.Stops);
             Filter(shell, "blue", Key.Escape);

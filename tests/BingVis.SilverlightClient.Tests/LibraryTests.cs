@@ -33,6 +33,7 @@ namespace BingVis.SilverlightClient.Tests
             Assert.Equal("harvard sq, cambridge", FareStopLookup.GetStopName(line["stop_name"]));
             Assert.Equal(new[] { "70068", "", "Harvard Sq_ Cambridge", "" }, line.Values);
             Assert.Equal("", line["zone_id"]);
+            Assert.Equal(new[] { "70068", "", "Harvard", "x" }, parser.ParseLine("\"70068\",,Harvard,\"x\"").Values);
 
             var ex = Assert.Throws<ArgumentException>(() => parser.ParseLine("70068,Harvard"));
             Assert.Contains("Improper number of values for row", ex.Message);
@@ -50,6 +51,12 @@ namespace BingVis.SilverlightClient.Tests
             Assert.Equal(new[] { "Park Street Station", "Harvard Square Station" }, stops.Items.Select(s => s.Name));
             Assert.Equal("Red Line", stops.Items[1].Description);
             Assert.Equal(42.35639, stops.Items[0].Latitude);
+            StreamData.WithCommaDecimals(() =>
+            {
+                var local = new TransitStopLoader(StreamData.FileOf("stops.txt", StopsHeader, "70075,,Park Street Station,,42.35639,-71.0624,,1,"));
+                StreamData.Run(local);
+                Assert.Equal(-71.0624, local.Items.Single().Longitude);
+            });
 
             var fares = new FareTapLoader(StreamData.FileOf("fares.txt", new[] { FareHeader }.Concat(FareRows).ToArray()));
             StreamData.Run(fares);
@@ -83,39 +90,46 @@ namespace BingVis.SilverlightClient.Tests
         [Fact]
         public void AFareStreamIsCompressedToQuarterHourSumsAndLoadsBack()
         {
-            var output = new MemoryStream();
-            Stream written = null;
-            var counts = new List<int>();
-            var finished = new ManualResetEventSlim();
-            var reported = new ManualResetEventSlim();
-            CompressorProgressChangedEvent progress = (s, e) => { lock (counts) counts.Add(e.Count); reported.Set(); };
-            FareFileCompressor.CompressorProgressChanged += progress;
-            try
+            // Amounts keep their decimal point where the culture writes a comma, and a stop name
+            // holding a quoted comma comes back as one name.
+            StreamData.WithCommaDecimals(() =>
             {
-                FareFileCompressor.CompressFareFile(StreamData.StreamOf(new[] { FareHeader }.Concat(FareRows).ToArray()), output,
-                    s => { written = s; finished.Set(); });
+                var output = new MemoryStream();
+                Stream written = null;
+                var counts = new List<int>();
+                var finished = new ManualResetEventSlim();
+                var reported = new ManualResetEventSlim();
+                CompressorProgressChangedEvent progress = (s, e) => { lock (counts) counts.Add(e.Count); reported.Set(); };
+                FareFileCompressor.CompressorProgressChanged += progress;
+                try
+                {
+                    FareFileCompressor.CompressFareFile(StreamData.StreamOf(new[] { FareHeader }.Concat(FareRows).Concat(new[] {
+                        "\"8/12/2009 8:31:00 AM\",\"Harvard Sq, Cambridge\",\"CharlieCard\",\"Red\",\"1.70\"" }).ToArray()), output,
+                        s => { written = s; finished.Set(); });
 
-                Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
-                Assert.True(reported.Wait(TimeSpan.FromSeconds(30)));
-            }
-            finally
-            {
-                FareFileCompressor.CompressorProgressChanged -= progress;
-            }
+                    Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
+                    Assert.True(reported.Wait(TimeSpan.FromSeconds(30)));
+                }
+                finally
+                {
+                    FareFileCompressor.CompressorProgressChanged -= progress;
+                }
 
-            Assert.Same(output, written);
-            lock (counts) Assert.Equal(4, counts.Max());
-            var eight = new DateTime(2009, 8, 12, 8, 0, 0);
-            var text = Encoding.UTF8.GetString(output.ToArray()).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-            Assert.Equal(new[] {
-                string.Format("park st.,{0:g}|3.70,{1:g}|1.70", eight, eight.AddMinutes(15)),
-                string.Format("harvard,{0:g}|1.70", eight) }, text);
+                Assert.Same(output, written);
+                lock (counts) Assert.Equal(5, counts.Max());
+                var eight = new DateTime(2009, 8, 12, 8, 0, 0);
+                var text = Encoding.UTF8.GetString(output.ToArray()).Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal(new[] {
+                    string.Format("park st.,{0:g}|3.70,{1:g}|1.70", eight, eight.AddMinutes(15)),
+                    string.Format("harvard,{0:g}|1.70", eight),
+                    string.Format("harvard sq_ cambridge,{0:g}|1.70", eight.AddMinutes(30)) }, text);
 
-            var loader = new CompressedFareTapLoader(new GTFSFile("faresCompressed.txt", "faresCompressed.txt", new MemoryStream(output.ToArray())));
-            StreamData.Run(loader);
-            Assert.Equal(new[] { "park st.", "park st.", "harvard" }, loader.Items.Select(t => t.StopName));
-            Assert.Equal(new[] { 3.70m, 1.70m, 1.70m }, loader.Items.Select(t => t.Amount));
-            Assert.Equal(new[] { eight, eight.AddMinutes(15), eight }, loader.Items.Select(t => t.Time));
+                var loader = new CompressedFareTapLoader(new GTFSFile("faresCompressed.txt", "faresCompressed.txt", new MemoryStream(output.ToArray())));
+                StreamData.Run(loader);
+                Assert.Equal(new[] { "park st.", "park st.", "harvard", "harvard sq_ cambridge" }, loader.Items.Select(t => t.StopName));
+                Assert.Equal(new[] { 3.70m, 1.70m, 1.70m, 1.70m }, loader.Items.Select(t => t.Amount));
+                Assert.Equal(new[] { eight, eight.AddMinutes(15), eight, eight.AddMinutes(30) }, loader.Items.Select(t => t.Time));
+            });
         }
 
         [Fact]
