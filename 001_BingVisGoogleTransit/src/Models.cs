@@ -57,11 +57,11 @@ namespace BingVis.GoogleTransit
                         // Each pass opens the file with its own reader and closes it when the pass
                         // ends, so every enumeration starts at the first line and no handle is
                         // left open.
-                        using (var fileStream = File.OpenText(_file.FullName))
+                        using (var reader = _file.OpenText())
                         {
-                            while (!fileStream.EndOfStream)
+                            while (!reader.EndOfStream)
                             {
-                                yield return fileStream.ReadLine();
+                                yield return reader.ReadLine();
                             }
                         }
                     }
