@@ -26,13 +26,13 @@ namespace BingVis.SilverlightClient.GoogleTransit
         public override void ProcessItem(ICSVLine line)
         {
             bool success = true;
-            FareTap tmp = null;
+            FareTap tap = null;
             try
             {
                 decimal amount = 0.0M;
                 // An unparsable amount leaves zero instead of rejecting the row.
                 decimal.TryParse(line[4].Replace("\"", ""), NumberStyles.Number, CultureInfo.InvariantCulture, out amount);
-                tmp = new FareTap()
+                tap = new FareTap()
                 {
                     Time = DateTime.Parse(line[0].Replace("\"", "")),
                     StopName = line[1].Replace("\"", ""),
@@ -48,8 +48,8 @@ namespace BingVis.SilverlightClient.GoogleTransit
             // Only taps that were built in full are stored and announced.
             if (success)
             {
-                Items.Add(tmp);
-                OnItemLoaded(tmp);
+                Items.Add(tap);
+                OnItemLoaded(tap);
             }
         }
         #endregion

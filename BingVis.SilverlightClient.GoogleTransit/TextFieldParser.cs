@@ -28,7 +28,7 @@ namespace BingVis.SilverlightClient.GoogleTransit
             else
             {
                 bool inQuotes = false;
-                string port = "";
+                string field = "";
                 int fieldCount = 0;
                 char c = ' ';
                 var fields = new List<string>();
@@ -47,14 +47,14 @@ namespace BingVis.SilverlightClient.GoogleTransit
                         {
                             // Every comma ends one field, so an empty field between two commas
                             // is kept.
-                            fields.Add(port);
-                            port = "";
+                            fields.Add(field);
+                            field = "";
                             fieldCount++;
                         }
-                        else port += c;
+                        else field += c;
                     }
                     // Adds the last field, which is empty when the line ends in a comma.
-                    fields.Add(port);
+                    fields.Add(field);
                 }
                 catch (Exception ex)
                 {

@@ -49,7 +49,7 @@ namespace BingVis.SilverlightClient.GoogleTransit
         public override void ProcessItem(ICSVLine line)
         {
             bool direction;
-            TransitTrip tmp;
+            TransitTrip trip;
             //parse the direction_id field to a bool
             direction = false;
             // Accepts "true"/"false" as well as the "0"/"1" form, and any other value reads as
@@ -58,7 +58,7 @@ namespace BingVis.SilverlightClient.GoogleTransit
                 direction = line["direction_id"] == "1";
 
             //split the stop times to get only the stop time that applies to us
-            tmp = new TransitTrip(_stopTimes.Where(st => st.TripId == line["trip_id"]))
+            trip = new TransitTrip(_stopTimes.Where(st => st.TripId == line["trip_id"]))
             {
                 Id = line["trip_id"],
                 RouteId = line["route_id"],
@@ -70,10 +70,10 @@ namespace BingVis.SilverlightClient.GoogleTransit
                 ShapeId = line["shape_id"]
             };
             //add to collections etc
-            Items.Add(tmp);
+            Items.Add(trip);
             // Announced only after the trip has been added to Items, so listeners can already find
             // it there.
-            OnItemLoaded(tmp);
+            OnItemLoaded(trip);
         }
         #endregion
     }

@@ -64,11 +64,11 @@ namespace BingVis.SilverlightClient
 				MessageBox.Show( "Please make sure to select a fare file and a place to save the compressed file." );
 		}
 
-		private void ToggleButtons(bool e)
+		private void ToggleButtons(bool enabled)
 		{
-			btnCancel.IsEnabled = e;
-			btnOK.IsEnabled = e;
-			btnSelect.IsEnabled = e;
+			btnCancel.IsEnabled = enabled;
+			btnOK.IsEnabled = enabled;
+			btnSelect.IsEnabled = enabled;
 		}
 
 		/// <summary>

@@ -97,11 +97,11 @@ namespace BingVis.SilverlightClient
 				filter = filter.ToLower();
 				bw.ReportProgress( 0 );
 
-			    IEnumerable<TransitStopViewModel> rr;
+			    IEnumerable<TransitStopViewModel> matches;
                 // A filter that starts or ends with '$' searches only fare stops; the '$' and any
                 // spaces are trimmed off before matching.
                 if (!filter.StartsWith("$") && !filter.EndsWith("$"))
-                    rr = _originalStops.Select(stop => 
+                    matches = _originalStops.Select(stop => 
                         new { stop, stopColor = StopColorLookup.GetStopColors(StopNameLookup.GetStopName(stop.Stop.Name)).FirstOrDefault() })
                         .Select(a => new { a, routeName = (a.stopColor == null) ? "NotFound" : StopColorLookup.GetRouteFromColor(a.stopColor) })
                         .Where(a => a.a.stop.Stop.Name.Equals(filter, StringComparison.OrdinalIgnoreCase) || 
@@ -113,7 +113,7 @@ namespace BingVis.SilverlightClient
                 else
                 {
                     filter = filter.Trim(new char[] { '$', ' ' });
-                    rr = _originalStops.Select(stop =>
+                    matches = _originalStops.Select(stop =>
                         new { stop, stopColor = StopColorLookup.GetStopColors(StopNameLookup.GetStopName(stop.Stop.Name)).FirstOrDefault() })
                         .Select(a => new { a, routeName = (a.stopColor == null) ? "NotFound" : StopColorLookup.GetRouteFromColor(a.stopColor) })
                         .Where(a => StopsWithFares.IsFareStop(a.a.stop.Stop.Name) &&
@@ -125,11 +125,11 @@ namespace BingVis.SilverlightClient
                         .Select(a => a.a.stop);
                 }
 
-                // rr is lazy, so Count and then the foreach run the route lookups twice for every
-                // stop.
-                var count = rr.Count();
+                // matches is lazy, so Count and then the foreach run the route lookups twice for
+                // every stop.
+                var count = matches.Count();
 				int x = 0;
-				foreach ( var item in rr ) {
+				foreach ( var item in matches ) {
 					x++;
 					// Each match is passed to the UI thread through UserState, because
 					// ProgressChanged runs on the thread that started the worker.
