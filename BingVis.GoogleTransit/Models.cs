@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using BingVis.Common;
 using Microsoft.VisualBasic.FileIO;
-using TimeSpan = System.TimeSpan;
 
 #endregion
 

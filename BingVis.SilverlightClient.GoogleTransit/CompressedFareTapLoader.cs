@@ -29,19 +29,18 @@ namespace BingVis.SilverlightClient.GoogleTransit
         /// </summary>
         public override void ProcessItem(ICSVLine line)
         {
-            string stopName, time;
-            string[] tmp;
+            string stopName;
+            string[] timeAndAmount;
             CompressedFareTap newTap;
             stopName = line[0];
             foreach (string value in line.Values.Skip(1))
             {
-                time = value;
-                tmp = time.Split("|".ToCharArray());
+                timeAndAmount = value.Split("|".ToCharArray());
 
                 // Parse failures are not caught here, so one malformed tap throws and stops the
                 // rest of its line.
-                newTap = new CompressedFareTap(stopName, decimal.Parse(tmp[1], CultureInfo.InvariantCulture),
-                    DateTime.Parse(tmp[0]));
+                newTap = new CompressedFareTap(stopName, decimal.Parse(timeAndAmount[1], CultureInfo.InvariantCulture),
+                    DateTime.Parse(timeAndAmount[0]));
                 Items.Add(newTap);
                 OnItemLoaded(newTap);
             }

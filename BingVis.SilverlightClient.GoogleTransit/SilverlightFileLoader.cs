@@ -33,11 +33,9 @@ namespace BingVis.SilverlightClient.GoogleTransit
         {
             get 
             {
-                string filename;
                 StreamResourceInfo sri;
-                foreach (string name in fileNames)
+                foreach (string filename in fileNames)
                 {
-                    filename = name;
                     // The relative URI is resolved against the application package, and each
                     // stream is opened only when the enumeration reaches that file.
                     sri = Application.GetResourceStream(new Uri(filePath + filename, UriKind.Relative));

@@ -7,26 +7,12 @@ namespace BingVis.WPFClient
 	{
 		public static DateTime GetQuarterHour(this DateTime time)
 		{
-			DateTime time2 = time;
-			int[] mins = new int[]
-			{
-				0,
-				15,
-				30,
-				45
-			};
-			return DateTimeExtensions.GetLastMinute(time2, mins);
+			return DateTimeExtensions.GetLastMinute(time, 0, 15, 30, 45);
 		}
 
 		public static DateTime GetHalfHour(this DateTime time)
 		{
-			DateTime time2 = time;
-			int[] mins = new int[]
-			{
-				0,
-				30
-			};
-			return DateTimeExtensions.GetLastMinute(time2, mins);
+			return DateTimeExtensions.GetLastMinute(time, 0, 30);
 		}
 
 		public static DateTime GetHour(this DateTime time)
