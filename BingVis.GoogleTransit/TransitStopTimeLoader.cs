@@ -49,11 +49,11 @@ namespace BingVis.GoogleTransit
             OnItemLoaded(result);
         }
 
-        private DateTime ParseArrivalDepartureTime(string p)
+        private DateTime ParseArrivalDepartureTime(string time)
         {
             try
             {
-                var split = p.Trim(@" """.ToCharArray()).Split(@":".ToCharArray());
+                var split = time.Trim(@" """.ToCharArray()).Split(@":".ToCharArray());
                 // Uses today's date; an hour of 24 or more runs into the next day, so "25:10:00"
                 // becomes 01:10 tomorrow.
                 return new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, int.Parse(split[0]) % 24, int.Parse(split[1]), int.Parse(split[2])).AddDays(int.Parse(split[0]) / 24);

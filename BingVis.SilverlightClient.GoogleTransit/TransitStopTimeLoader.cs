@@ -48,13 +48,13 @@ namespace BingVis.SilverlightClient.GoogleTransit
             OnItemLoaded(st);
         }
 
-        DateTime ParseArrivalDepartureTime(string p)
+        DateTime ParseArrivalDepartureTime(string time)
         {
             try
             {
                 // Expects "hh:mm:ss", with surrounding spaces or quotes trimmed; an hour of 24 or
                 // more runs into the next day, so "25:10:00" becomes 01:10 tomorrow.
-                var timeParts = p.Trim(" \"".ToCharArray()).Split(":".ToCharArray());
+                var timeParts = time.Trim(" \"".ToCharArray()).Split(":".ToCharArray());
                 return new DateTime(
                     DateTime.Now.Year,
                     DateTime.Now.Month,
